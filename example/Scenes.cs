@@ -127,7 +127,7 @@ public static class Scenes
             InteractiveAlien nearest = Engine.objects.Select(o => o.GetComponent<InteractiveAlien>()).Where(a => a)
                 .OrderBy(a => Vector3.Distance(a.transform.position, at)).FirstOrDefault();
             return "player " + Position(at) + " | O2 " + o2Text.text + " | quest " + quest.GetCurrentQuest() + " | aliens " + counterText.text
-                + " | says \"" + (box.transform.localPosition.x > -800 ? box.text : "") + "\" | arm " + (arm.transform.localPosition.x > -425 ? "up" : "down")
+                + " | says \"" + (box.transform.localPosition.x > -800 ? box.text : "") + "\" | arm " + (arm.transform.localPosition.x > -599 ? "up" : "down")
                 + " | panel " + (monster.activeSelf ? "monster" : "O2") + " | nearest alien "
                 + (nearest ? Position(nearest.transform.position) + " look " + string.Concat(nearest.GetComponentsInChildren<SpriteRenderer>().Select(s => s.sprite.name)) : "none");
         };
