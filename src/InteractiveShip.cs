@@ -10,10 +10,10 @@ public class InteractiveShip : Interactive
     private QuestManager qm;
 
     /// <summary>
-    /// Hides the base Awake, so this component starts enabled and reads input before the player
-    /// enters its trigger.
+    /// Hides the base Awake, so it sets enabled = false again itself.
     /// </summary>
     private void Awake() {
+        enabled = false;
         randomizer = FindObjectOfType<MonsterRandomizer>();
         qm = FindObjectOfType<QuestManager>();
     }

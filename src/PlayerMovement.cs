@@ -68,11 +68,14 @@ public class PlayerMovement : MonoBehaviour
             direction = direction.normalized * speed;
         }
 
-        // With no input the velocity is not set, so the body keeps its last velocity until
-        // something else changes it.
+        // With no input, or while the arm is shown, the velocity is zero, so the body stops.
         if (direction.magnitude > 0)
         {
             myRigidbody.velocity = direction;
+        }
+        else
+        {
+            myRigidbody.velocity = Vector2.zero;
         }
 
     }

@@ -93,7 +93,7 @@ public class JobTests
 
         Input.SetAxis("Horizontal", 0);
         Input.SetAxis("Vertical", 0);
-        Run(1);
+        Run(0);
         Vector3 stopped = player.transform.position;
         Press("PipBoy");
         Input.SetAxis("Horizontal", -1);
@@ -171,6 +171,13 @@ public class JobTests
     [Fact]
     public void J8_JumpAtTheShipGivesAQuestOnTheArmAndHintsTheRegionOfItsAlien()
     {
+        Load(0);
+        SceneManager.LoadScene(1);
+        Run(0);
+        Player().position = new Vector3(0, 20, 0);
+        Press("Jump");
+        Assert.Equal("", Object.FindObjectOfType<QuestManager>().GetCurrentQuest());
+
         Load(1);
         Press("Jump");
         string id = Object.FindObjectOfType<QuestManager>().GetCurrentQuest();
