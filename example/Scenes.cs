@@ -68,7 +68,6 @@ public static class Scenes
         var player = Set(Add<PlayerMovement>("Player"), ("ctrl", ctrl));
         player.speed = 10;
         player.gameObject.tag = "Player";
-        player.GetComponent<Rigidbody2D>().drag = 10;
         player.gameObject.AddComponent<CircleCollider2D>();
         Set(player.gameObject.AddComponent<PlayerAnimation>(), ("playerMovement", player));
         var oxygen = player.gameObject.AddComponent<PlayerOxygen>();
