@@ -45,21 +45,21 @@ public class MenuSelect : MonoBehaviour
         }
     }
 
-    void ChangeMenu(int topper, int anotherTopper)
+    void ChangeMenu(int wrapFrom, int wrapTo)
     {
-        // Axis up (topper 0) moves the index down and wraps from 0 to the last item; axis down
+        // Axis up (wrapFrom 0) moves the index down and wraps from 0 to the last item; axis down
         // moves it up and wraps from the last item to 0.
-        var op = topper == 0? -1 : 1;
+        var step = wrapFrom == 0? -1 : 1;
 
         menuAnimators[selectedMenu].SetTrigger(deselectedMenuTrigger);
 
-        if(selectedMenu == topper)
+        if(selectedMenu == wrapFrom)
         {
-            selectedMenu = anotherTopper;
+            selectedMenu = wrapTo;
         }
         else
         {
-            selectedMenu += op;
+            selectedMenu += step;
         }
 
         menuAnimators[selectedMenu].SetTrigger(selectedMenuTrigger);
