@@ -4,7 +4,7 @@ using UnityEngine;
 public class MessagesList : ScriptableObject
 {
     /// <summary>
-    /// Death lines; one is picked at random each time.
+    /// Lines of one kind, such as death lines or hint openings; one is picked at random each time.
     /// </summary>
     public string[] messages;
 }
